@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GalriTec.GameApplications
+{
+    /// <summary>
+    /// Empty component.
+    /// </summary>
+    public class GameSetting : MonoBehaviour
+    {
+    }
+}

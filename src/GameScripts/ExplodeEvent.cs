@@ -1,0 +1,24 @@
+using GalriTec.GameWorld;
+using GalriTec.GameWorld.Modules;
+using UnityEngine;
+using Common.Core.EventSystem;
+using Core.GeneralReference;
+
+namespace GalriTec.GameScripts
+{
+    /// <summary>
+    /// Event posted to the active world's dispatcher when an explosion goes off, carrying its
+    /// centre and reach.
+    /// </summary>
+    public struct ExplodeEvent : IWorldEvent
+    {
+        public Vector2 Position;
+        public float Radius;
+
+        public ExplodeEvent(Vector2 Position, float Radius)
+        {
+            this.Position = Position;
+            this.Radius = Radius;
+        }
+    }
+}
