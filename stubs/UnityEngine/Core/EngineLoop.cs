@@ -70,6 +70,9 @@ namespace UnityEngine
                 Guard(operation);
             }
 
+            // Continuations of finished loads run before the new objects' Start, as the game's
+            // level set-up expects.
+            Context.RunPosted();
             RunStarts();
             _fixedAccumulator += Time.deltaTime;
             while (_fixedAccumulator >= Time.fixedDeltaTime - 0.00001)

@@ -126,6 +126,23 @@ namespace UnityEngine
             return null;
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var found = new System.Collections.Generic.List<T>();
+            foreach (var go in EngineLoop.LiveGameObjects())
+            {
+                foreach (var component in go.ComponentList)
+                {
+                    if (component is T match && !match.IsDestroyed)
+                    {
+                        found.Add(match);
+                    }
+                }
+            }
+
+            return found.ToArray();
+        }
+
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";

@@ -1,0 +1,15 @@
+// Stand-in for Unity's UnityEngine.DistanceJoint2D, written for this game; not Unity's code.
+namespace UnityEngine
+{
+    /// <summary>
+    /// Holds its settings only (see Joint2D).
+    /// </summary>
+    public class DistanceJoint2D : AnchoredJoint2D
+    {
+        public bool autoConfigureDistance { get; set; } = true;
+
+        public float distance { get; set; } = 1f;
+
+        public bool maxDistanceOnly { get; set; }
+    }
+}

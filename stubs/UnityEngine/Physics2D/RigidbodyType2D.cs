@@ -1,0 +1,10 @@
+// Stand-in for Unity's UnityEngine.RigidbodyType2D, written for this game; not Unity's code.
+namespace UnityEngine
+{
+    public enum RigidbodyType2D
+    {
+        Dynamic = 0,
+        Kinematic = 1,
+        Static = 2
+    }
+}

@@ -1,0 +1,32 @@
+// Stand-in for Unity's UnityEngine.GUIStyle, FontStyle and TextAnchor, written for this game; not Unity's code.
+namespace UnityEngine
+{
+    /// <summary>The text settings of an OnGUI style, with Unity's defaults.</summary>
+    public class GUIStyle
+    {
+        public int fontSize { get; set; }
+        public FontStyle fontStyle { get; set; } = FontStyle.Normal;
+        public TextAnchor alignment { get; set; } = TextAnchor.UpperLeft;
+    }
+
+    public enum FontStyle
+    {
+        Normal,
+        Bold,
+        Italic,
+        BoldAndItalic,
+    }
+
+    public enum TextAnchor
+    {
+        UpperLeft,
+        UpperCenter,
+        UpperRight,
+        MiddleLeft,
+        MiddleCenter,
+        MiddleRight,
+        LowerLeft,
+        LowerCenter,
+        LowerRight,
+    }
+}
