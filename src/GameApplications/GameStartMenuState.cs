@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using GalriTec.Common.Base;
 using GalriTec.Common.Core.EventSystem;
-using GalriTec.Common.Core.FSM;
 using GalriTec.Common.Core.UIManager;
 using GalriTec.GameApplications;
 using GalriTec.GameWorld;
@@ -11,7 +10,6 @@ using GalriTec.LevelSystem;
 using GalriTec.SkillSystem;
 using GalriTec.UI;
 using GalriTec.UI.LevelChoose;
-using Core.GeneralReference;
 using UnityEngine.SceneManagement;
 
 

@@ -1,12 +1,9 @@
 using System;
 using GalriTec.Common.Core.EventSystem;
-using GalriTec.Common.Core.FSM;
 using GalriTec.GameApplications;
 using GalriTec.GameWorld;
 using GalriTec.GameWorld.Modules;
 using GalriTec.LevelSystem;
-using Common.Core.EventSystem;
-using Core.GeneralReference;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using IWorldEvent = GalriTec.GameWorld.IWorldEvent;

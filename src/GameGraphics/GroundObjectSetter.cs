@@ -21,9 +21,8 @@ namespace GalriTec.GameGraphics
         {
             if (!EnableRotation)
             {
-                // The direction is transformed to world space again inside DetectDirection, so
-                // this uses a double-transformed down vector unless the object is unrotated.
-                DetectDirection(-transform.up);
+                // Local down; DetectDirection turns it into world space by the object's rotation.
+                DetectDirection(Vector2.down);
             }
             else
             {

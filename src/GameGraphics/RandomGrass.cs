@@ -4,8 +4,9 @@ using UnityEngine;
 namespace GalriTec.GameGraphics
 {
     /// <summary>
-    /// Fields for random grass. The Awake method, also bound to the button, does nothing, so no
-    /// sprites get assigned.
+    /// Picks a random grass sprite on Awake (also bound to the button): a front sprite, a back
+    /// sprite shown at ShowBackRate, and the front layer set to FrontGroundLayerName at
+    /// FrontGroundRate, otherwise BackgroundLayerName.
     /// </summary>
     [ExecuteInEditMode]
     public class RandomGrass : MonoBehaviour
@@ -25,6 +26,17 @@ namespace GalriTec.GameGraphics
         [Button("重新随机生成草")]
         void Awake()
         {
+            GrassFrontSpriteRenderer.sprite = GrassSprites[Random.Range(0, GrassSprites.Length)];
+
+            bool showBack = Random.value < ShowBackRate;
+            GrassBackSpriteRenderer.gameObject.SetActive(showBack);
+            if (showBack)
+            {
+                GrassBackSpriteRenderer.sprite = GrassBackSprites[Random.Range(0, GrassBackSprites.Length)];
+            }
+
+            GrassFrontSpriteRenderer.sortingLayerName =
+                Random.value < FrontGroundRate ? FrontGroundLayerName : BackgroundLayerName;
         }
     }
 }

@@ -1,8 +1,6 @@
 using GalriTec.GameWorld;
 using GalriTec.GameWorld.Modules;
 using UnityEngine;
-using Common.Core.EventSystem;
-using Core.GeneralReference;
 
 namespace GalriTec.GameScripts
 {

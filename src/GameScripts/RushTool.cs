@@ -1,5 +1,3 @@
-using Common.Core.EventSystem;
-using Core.GeneralReference;
 using UnityEngine;
 using GalriTec.GameApplications;
 using GalriTec.GameWorld;

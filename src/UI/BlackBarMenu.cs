@@ -62,8 +62,10 @@ namespace GalriTec.UI
         [Button]
         public void SetBlack(float bottom, float top, float duration)
         {
-            // Durations under 1 ms are applied at once, and any running tween is left alive to
-            // keep going.
+            // Running tweens are killed first, so neither an instant set nor a new tween is
+            // fought over by an old one. Durations under 1 ms are applied at once.
+            _bottomTweener?.Kill();
+            _topTweener?.Kill();
             if (duration < 0.001f)
             {
                 Bottom = bottom;
@@ -71,10 +73,6 @@ namespace GalriTec.UI
             }
             else
             {
-                // Old tweens are killed first so two tweens never fight over the same anchor.
-                _bottomTweener?.Kill();
-                _topTweener?.Kill();
-
                 _bottomTweener = DOTween.To(() => Bottom, (v) => Bottom = v, bottom, duration);
                 _topTweener = DOTween.To(() => Top, (v) => Top = v, top, duration);
             }

@@ -5,7 +5,6 @@ using Sirenix.OdinInspector;
 using UniRx;
 using UniRx.Triggers;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace GalriTec.Common.HorizontalScrollPanel
 {

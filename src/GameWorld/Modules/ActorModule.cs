@@ -20,6 +20,8 @@ namespace GalriTec.GameWorld.Modules
             Actor = actorGO.GetComponent<Actor>();
             
             CameraController.Instance.SetTarget(Actor.transform);
+            World.EventDispatcher.Listen<DeathEvent>(OnDeath);
+            World.EventDispatcher.Listen<ReachDestinationEvent>(OnReachDestination);
             return Task.CompletedTask;
         }
 
@@ -30,15 +32,17 @@ namespace GalriTec.GameWorld.Modules
 
         public override void UnInit()
         {
+            World.EventDispatcher.Remove<DeathEvent>(OnDeath);
+            World.EventDispatcher.Remove<ReachDestinationEvent>(OnReachDestination);
             Actor.UnInit();
         }
 
-        private void OnDeath()
+        private void OnDeath(DeathEvent e)
         {
             Actor.IsDeath = true;
         }
 
-        private void OnReachDestination()
+        private void OnReachDestination(ReachDestinationEvent e)
         {
             Actor.IsReachDestination = true;
         }

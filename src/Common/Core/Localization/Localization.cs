@@ -5,8 +5,6 @@ using System.Threading.Tasks;
 using GalriTec.Common.Core;
 using GalriTec.Common.Core.GameAddresses;
 using GalriTec.Common.Core.GameAssetsManager;
-using GalriTec.Common.Config;
-using GalriTec.Common.Models;
 using GalriTec.Common.Utility;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
