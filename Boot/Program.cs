@@ -188,8 +188,11 @@ namespace Boot
             {
                 case null:
                     return "null";
-                case Object obj:
-                    return obj == null ? "null" : obj.name;
+                case Object obj when obj == null:
+                    return "null";
+                case GameObject _:
+                case Component _:
+                    return ((Object)value).name;
                 case string text:
                     return text;
                 case IEnumerable list:

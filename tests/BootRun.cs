@@ -64,9 +64,17 @@ namespace GalriTec.Tests
         {
             var blocks = Regex.Split(output, @"\n(?=\S)").Where(b => b.StartsWith(objectName + " active=")).ToList();
             Assert.True(blocks.Count >= n, "no show of " + objectName);
-            var match = Regex.Match(blocks[n - 1], @"[ :,]" + Regex.Escape(member) + @"=(\([^)]*\)|\[[^\]]*\]|[^,\n]*)");
+            var match = Regex.Match(blocks[n - 1], @"[ :,]" + Regex.Escape(member) + @"=(\w*\([^)]*\)|\[[^\]]*\]|[^,\n]*)");
             Assert.True(match.Success, objectName + " shows no " + member);
             return match.Groups[1].Value;
+        }
+
+        /// <summary>
+        /// The numbers of a shown vector, e.g. "(1.00, -2.00)".
+        /// </summary>
+        public static float[] Numbers(string shown)
+        {
+            return shown.Trim('(', ')').Split(", ").Select(n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
         }
 
         /// <summary>

@@ -1,0 +1,39 @@
+using System.IO;
+using Xunit;
+
+namespace GalriTec.Tests
+{
+    public class MenuTests
+    {
+        [Fact]
+        public void StartMenuButtonsLogOpenTheLevelsAndQuit()
+        {
+            var run = new BootRun();
+            var output = run.Play("click SettingButton\nclick ContinueStoryButton\nclick StoryButton\nshow LevelChooseMenu(Clone)\nshow StartMenu(Clone)");
+
+            Assert.Contains("Click Setting Button", output);
+            Assert.Contains("Click Continue Story Button", output);
+            Assert.Equal("True", BootRun.Shown(output, "LevelChooseMenu(Clone)", "IsOpen"));
+            Assert.Contains("no active object named StartMenu(Clone)", output);
+
+            output = run.Play("click ExitGameButton\nclick StoryButton");
+            Assert.Contains("Quit GameApplication", output);
+            Assert.DoesNotContain("no active object", output);
+            Assert.True(File.Exists(run.SavePath));
+        }
+
+        [Fact]
+        public void ChoosingABigLevelExpandsItAndCentresIt()
+        {
+            var output = new BootRun().Play("click StoryButton\nclick BigLevel2Area\nwait 0.3\nshow BigLevel2\nshow BigLevel1\nshow ScrollContent\n"
+                + "show LevelIndexText\nshow Star1\nclick BackButton\nshow StartMenu(Clone)");
+
+            Assert.Equal("(600.00, 100.00)", BootRun.Shown(output, "BigLevel2", "sizeDelta"));
+            Assert.Equal("(300.00, 100.00)", BootRun.Shown(output, "BigLevel1", "sizeDelta"));
+            Assert.Equal("(-150.00, 0.00)", BootRun.Shown(output, "ScrollContent", "anchoredPosition"));
+            Assert.Equal("1", BootRun.Shown(output, "LevelIndexText", "text"));
+            Assert.StartsWith("StarInactive", BootRun.Shown(output, "Star1", "sprite"));
+            Assert.Equal("True", BootRun.Shown(output, "StartMenu(Clone)", "IsOpen"));
+        }
+    }
+}
