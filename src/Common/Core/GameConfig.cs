@@ -115,7 +115,7 @@ namespace GalriTec.Common.Core
             foreach (var (configType, config) in InnerConfigs)
             {
                 var json = JsonNetUtility.ToJson(config);
-                FileUtility.Save(GamePath.Create("Configs", configType.Name, ConfigExtension).AssetSystemPath, json);
+                FileUtility.Save(GamePath.Create("Configs", configType.Name + ConfigExtension).AssetSystemPath, json);
             }
         }
 
@@ -124,7 +124,7 @@ namespace GalriTec.Common.Core
             foreach (var (configType, config) in PlayerConfigs)
             {
                 var json = JsonNetUtility.ToJson(config);
-                FileUtility.Save(GamePath.Create("Configs", configType.Name, ConfigExtension).UserPath, json);
+                FileUtility.Save(GamePath.Create("Configs", configType.Name + ConfigExtension).UserPath, json);
             }
         }
 
@@ -161,7 +161,7 @@ namespace GalriTec.Common.Core
             {
                 if (AttributeUtility.HasAttribute<UserConfigAttribute>(type))
                 {
-                    var filePath = GamePath.Create("Configs", type.Name, ConfigExtension).UserPath;
+                    var filePath = GamePath.Create("Configs", type.Name + ConfigExtension).UserPath;
                     var json = FileUtility.Load(filePath);
                     // Missing or unparsable player files leave no entry, so GetConfig falls back
                     // to the built-in value.
