@@ -15,7 +15,18 @@ namespace GalriTec.Tests
     /// </summary>
     internal sealed class BootRun
     {
-        public string DataPath { get; } = Path.Combine(Path.GetTempPath(), "galritec-" + Guid.NewGuid().ToString("N"));
+        private static readonly string Root = Path.Combine(Path.GetTempPath(), "galritec-tests");
+
+        static BootRun()
+        {
+            // The data folders of an earlier run of the tests go.
+            if (Directory.Exists(Root))
+            {
+                Directory.Delete(Root, true);
+            }
+        }
+
+        public string DataPath { get; } = Path.Combine(Root, Guid.NewGuid().ToString("N"));
 
         public BootRun()
         {
