@@ -19,7 +19,7 @@ namespace GalriTec.Tests
         public void EnteringALevelLoadsItBehindTheBlackBarsAndOpensTheHud()
         {
             var output = new BootRun().Play("click StoryButton\nclick BigLevel1Area\nclick LevelButton(Clone) 1\nwait 0.02\nshow BottomBlackBar\nwait 0.5\n"
-                + "show BottomBlackBar\nshow TopBlackBar\nshow WorldMenu(Clone)\nshow TimeMenu(Clone)\nshow SkillMenu(Clone)\nshow Sheep\nshow TimeText");
+                + "show BottomBlackBar\nshow TopBlackBar\nshow WorldMenu(Clone)\nshow TimeMenu(Clone)\nshow SkillMenu(Clone)\nshow Sheep\nshow TimeText\nshow GoldBack");
 
             Assert.Contains("发送事件 : EnterWorldEvent", output);
             var order = new[] { "TimeModule", "TimeScoreModule", "ActorModule", "ActorSimulationModule", "WorldSkillModule", "ProgressModule", "WorldUIModule" };
@@ -36,6 +36,7 @@ namespace GalriTec.Tests
             Assert.Equal("True", BootRun.Shown(output, "SkillMenu(Clone)", "IsOpen"));
             Assert.Contains("no active object named Sheep", output);
             Assert.Matches(@"^\d:\d\d<size=44>\.\d\d</size>$", BootRun.Shown(output, "TimeText", "text"));
+            Assert.InRange(BootRun.Numbers(BootRun.Shown(output, "GoldBack", "anchorMax"))[0], 0.9f, 1f);
         }
 
         [Fact]
