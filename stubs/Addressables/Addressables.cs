@@ -17,7 +17,6 @@ namespace UnityEngine.AddressableAssets
     {
         public enum MergeMode
         {
-            None = 0,
             UseFirst = 0,
             Union = 1,
             Intersection = 2,

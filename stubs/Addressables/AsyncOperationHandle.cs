@@ -14,7 +14,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         }
 
         public AsyncOperationStatus Status => Valid.Status;
-        public bool IsDone => Valid.Status != AsyncOperationStatus.None;
         /// <summary>The result once succeeded; default while running or after a failure.</summary>
         public TObject Result => Valid.Result is TObject result ? result : default;
 
@@ -31,11 +30,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
             }
         }
 
-        public static implicit operator AsyncOperationHandle(AsyncOperationHandle<TObject> handle)
-        {
-            return new AsyncOperationHandle(handle._operation);
-        }
-
         private Operation Valid => _operation ?? throw new InvalidOperationException("Attempting to use an invalid operation handle");
     }
 
@@ -44,13 +38,7 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
     {
         private readonly Operation _operation;
 
-        internal AsyncOperationHandle(Operation operation)
-        {
-            _operation = operation;
-        }
-
         public AsyncOperationStatus Status => Valid.Status;
-        public bool IsDone => Valid.Status != AsyncOperationStatus.None;
         public object Result => Valid.Result;
 
         public event Action<AsyncOperationHandle> Completed

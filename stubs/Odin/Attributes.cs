@@ -4,20 +4,17 @@ using System;
 namespace Sirenix.OdinInspector
 {
     /// <summary>
-    /// Shows a method as an inspector button; Name is its label, or null for the method's name.
+    /// Shows a method as an inspector button.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
     public sealed class ButtonAttribute : Attribute
     {
-        public string Name;
-
         public ButtonAttribute()
         {
         }
 
         public ButtonAttribute(string name)
         {
-            Name = name;
         }
     }
 
@@ -34,11 +31,8 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public sealed class TitleAttribute : Attribute
     {
-        public string Title;
-
         public TitleAttribute(string title)
         {
-            Title = title;
         }
     }
 

@@ -49,8 +49,6 @@ namespace UnityEngine
 
         public static RuntimePlatform platform => isMobilePlatform ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
 
-        public static bool isPlaying => true;
-
         public static int targetFrameRate { get; set; } = -1;
 
         internal static bool HasQuit { get; private set; }

@@ -105,7 +105,7 @@ namespace UnityEngine
                 bool engineType = type.Assembly == engineAssembly;
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsInitOnly || field.IsNotSerialized)
+                    if (field.IsInitOnly || field.IsDefined(typeof(NonSerializedAttribute)))
                     {
                         continue;
                     }

@@ -65,11 +65,6 @@ namespace UnityEngine
             internal set => _scene = value;
         }
 
-        /// <summary>
-        /// Stand-in: true for a prefab asset, which lives outside every scene.
-        /// </summary>
-        public bool IsPrefabAsset => scene.Data == SceneManager.PrefabAssets.Data;
-
         public bool activeSelf => _activeSelf;
 
         public bool activeInHierarchy => _activeSelf && !IsDestroyed && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy);
@@ -185,11 +180,6 @@ namespace UnityEngine
             return ComponentList.Where(c => !c.IsDestroyed).OfType<T>().ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var result = new List<T>();
@@ -260,11 +250,6 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag)
         {
             return EngineLoop.LiveGameObjects().FirstOrDefault(go => go.tag == tag);
-        }
-
-        public static GameObject Find(string name)
-        {
-            return EngineLoop.LiveGameObjects().FirstOrDefault(go => go.name == name);
         }
 
         internal override void DestroyNow()

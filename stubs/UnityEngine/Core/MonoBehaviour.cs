@@ -25,11 +25,6 @@ namespace UnityEngine
                 routine.Stopped = true;
             }
         }
-
-        public void StopAllCoroutines()
-        {
-            EngineLoop.StopCoroutines(this);
-        }
     }
 
     public class YieldInstruction

@@ -76,15 +76,6 @@ namespace UnityEngine
             obj.DestroyNow();
         }
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            var go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null && go.transform.parent == null)
-            {
-                SceneManagement.SceneManager.MoveGameObjectToScene(go, SceneManagement.SceneManager.DontDestroyOnLoadScene);
-            }
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return Cloner.Clone(original, null, false, null, null);
@@ -93,37 +84,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return Cloner.Clone(original, parent, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return Cloner.Clone(original, parent, worldPositionStays, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return Cloner.Clone(original, null, false, position, rotation);
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (var go in EngineLoop.LiveGameObjects())
-            {
-                if (go is T self)
-                {
-                    return self;
-                }
-
-                foreach (var component in go.ComponentList)
-                {
-                    if (component is T found && !found.IsDestroyed)
-                    {
-                        return found;
-                    }
-                }
-            }
-
-            return null;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
@@ -183,11 +143,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b)
         {
             return !(a == b);
-        }
-
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
         }
     }
 }

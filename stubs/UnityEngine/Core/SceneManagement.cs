@@ -13,9 +13,7 @@ namespace UnityEngine.SceneManagement
 
     public enum LocalPhysicsMode
     {
-        None = 0,
-        Physics2D = 1,
-        Physics3D = 2
+        Physics2D = 1
     }
 
     public struct CreateSceneParameters
@@ -53,11 +51,6 @@ namespace UnityEngine.SceneManagement
         public bool isLoaded => Data != null && Data.Loaded;
 
         internal bool HasLocalPhysics2D => Data != null && Data.LocalPhysics2D;
-
-        public bool IsValid()
-        {
-            return Data != null;
-        }
 
         public GameObject[] GetRootGameObjects()
         {
@@ -135,8 +128,6 @@ namespace UnityEngine.SceneManagement
             CreationTargets.Pop();
         }
 
-        public static int sceneCount => Loaded.Count;
-
         /// <summary>
         /// Stand-in: the host registers what a scene holds; the builder makes its objects.
         /// </summary>
@@ -148,17 +139,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene()
         {
             return _activeScene.isLoaded ? _activeScene : DontDestroyOnLoadScene;
-        }
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded)
-            {
-                return false;
-            }
-
-            _activeScene = scene;
-            return true;
         }
 
         public static Scene GetSceneByName(string name)

@@ -22,12 +22,6 @@ namespace UnityEngine
             set => _localPosition = value;
         }
 
-        public Quaternion localRotation
-        {
-            get => _localRotation;
-            set => _localRotation = value;
-        }
-
         public Vector3 localScale
         {
             get => _localScale;
@@ -73,8 +67,6 @@ namespace UnityEngine
             set => rotation = RotationTo(value, 0f);
         }
 
-        public Vector3 forward => rotation * Vector3.forward;
-
         /// <summary>
         /// The rotation about z that turns the axis lying at axisAngle degrees onto the direction;
         /// a zero direction gives no rotation, as in Unity.
@@ -107,18 +99,6 @@ namespace UnityEngine
         }
 
         public Transform root => _parent == null ? this : _parent.root;
-
-        public int childCount => Children.Count;
-
-        public Transform GetChild(int index)
-        {
-            return Children[index];
-        }
-
-        public int GetSiblingIndex()
-        {
-            return _parent == null ? 0 : _parent.Children.IndexOf(this);
-        }
 
         /// <summary>
         /// Finds a direct child by name, or a path of names separated by '/'.
@@ -217,21 +197,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public Vector3 TransformPoint(Vector3 point)
-        {
-            return localToWorldMatrix.MultiplyPoint3x4(point);
-        }
-
-        public Vector3 InverseTransformPoint(Vector3 point)
-        {
-            return worldToLocalMatrix.MultiplyPoint3x4(point);
         }
 
         public IEnumerator GetEnumerator()

@@ -4,8 +4,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = (float)System.Math.PI;
-        public const float Infinity = float.PositiveInfinity;
-        public const float NegativeInfinity = float.NegativeInfinity;
         public const float Deg2Rad = PI * 2f / 360f;
         public const float Rad2Deg = 1f / Deg2Rad;
 
@@ -14,24 +12,14 @@ namespace UnityEngine
 
         public static float Sin(float f) => (float)System.Math.Sin(f);
         public static float Cos(float f) => (float)System.Math.Cos(f);
-        public static float Tan(float f) => (float)System.Math.Tan(f);
-        public static float Asin(float f) => (float)System.Math.Asin(f);
-        public static float Acos(float f) => (float)System.Math.Acos(f);
-        public static float Atan(float f) => (float)System.Math.Atan(f);
         public static float Atan2(float y, float x) => (float)System.Math.Atan2(y, x);
         public static float Sqrt(float f) => (float)System.Math.Sqrt(f);
-        public static float Pow(float f, float p) => (float)System.Math.Pow(f, p);
 
         public static float Abs(float f) => System.Math.Abs(f);
-        public static int Abs(int value) => System.Math.Abs(value);
 
         public static float Min(float a, float b) => a < b ? a : b;
         public static int Min(int a, int b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
-        public static int Max(int a, int b) => a > b ? a : b;
-
-        // 1 for zero and positive values, -1 for negative ones, as in Unity.
-        public static float Sign(float f) => f >= 0f ? 1f : -1f;
 
         public static float Floor(float f) => (float)System.Math.Floor(f);
         public static float Ceil(float f) => (float)System.Math.Ceiling(f);
@@ -51,15 +39,6 @@ namespace UnityEngine
             return value > max ? max : value;
         }
 
-        public static int Clamp(int value, int min, int max)
-        {
-            if (value < min)
-            {
-                return min;
-            }
-            return value > max ? max : value;
-        }
-
         public static float Clamp01(float value)
         {
             if (value < 0f)
@@ -71,24 +50,6 @@ namespace UnityEngine
 
         // t is clamped to [0, 1].
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-
-        public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-
-        public static float InverseLerp(float a, float b, float value)
-        {
-            return a != b ? Clamp01((value - a) / (b - a)) : 0f;
-        }
-
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            if (Abs(target - current) <= maxDelta)
-            {
-                return target;
-            }
-            return current + Sign(target - current) * maxDelta;
-        }
-
-        public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
 
         // Equal within a millionth of the larger value (or eight Epsilons near zero), as in Unity.
         public static bool Approximately(float a, float b)

@@ -21,12 +21,6 @@ namespace UnityEngine
 
         public static Matrix4x4 zero => new Matrix4x4();
 
-        public static Matrix4x4 identity => new Matrix4x4(
-            new Vector4(1f, 0f, 0f, 0f),
-            new Vector4(0f, 1f, 0f, 0f),
-            new Vector4(0f, 0f, 1f, 0f),
-            new Vector4(0f, 0f, 0f, 1f));
-
         public float this[int row, int column]
         {
             get => this[row + column * 4];
@@ -89,27 +83,6 @@ namespace UnityEngine
             return new Vector4(this[0, index], this[1, index], this[2, index], this[3, index]);
         }
 
-        public Vector4 GetRow(int index)
-        {
-            return new Vector4(this[index, 0], this[index, 1], this[index, 2], this[index, 3]);
-        }
-
-        public void SetColumn(int index, Vector4 column)
-        {
-            this[0, index] = column.x;
-            this[1, index] = column.y;
-            this[2, index] = column.z;
-            this[3, index] = column.w;
-        }
-
-        public void SetRow(int index, Vector4 row)
-        {
-            this[index, 0] = row.x;
-            this[index, 1] = row.y;
-            this[index, 2] = row.z;
-            this[index, 3] = row.w;
-        }
-
         // Translation * rotation * scale.
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {
@@ -121,28 +94,6 @@ namespace UnityEngine
                 new Vector4(up.x, up.y, up.z, 0f),
                 new Vector4(forward.x, forward.y, forward.z, 0f),
                 new Vector4(pos.x, pos.y, pos.z, 1f));
-        }
-
-        public static Matrix4x4 Translate(Vector3 vector) => TRS(vector, Quaternion.identity, Vector3.one);
-
-        public static Matrix4x4 Rotate(Quaternion q) => TRS(Vector3.zero, q, Vector3.one);
-
-        public static Matrix4x4 Scale(Vector3 vector) => TRS(Vector3.zero, Quaternion.identity, vector);
-
-        public Matrix4x4 transpose
-        {
-            get
-            {
-                var result = new Matrix4x4();
-                for (var row = 0; row < 4; row++)
-                {
-                    for (var column = 0; column < 4; column++)
-                    {
-                        result[row, column] = this[column, row];
-                    }
-                }
-                return result;
-            }
         }
 
         public float determinant
@@ -177,8 +128,6 @@ namespace UnityEngine
                 return result;
             }
         }
-
-        public bool isIdentity => this == identity;
 
         public Vector3 MultiplyPoint(Vector3 point)
         {
@@ -222,23 +171,6 @@ namespace UnityEngine
             }
             return result;
         }
-
-        public static Vector4 operator *(Matrix4x4 lhs, Vector4 vector)
-        {
-            return new Vector4(
-                lhs.m00 * vector.x + lhs.m01 * vector.y + lhs.m02 * vector.z + lhs.m03 * vector.w,
-                lhs.m10 * vector.x + lhs.m11 * vector.y + lhs.m12 * vector.z + lhs.m13 * vector.w,
-                lhs.m20 * vector.x + lhs.m21 * vector.y + lhs.m22 * vector.z + lhs.m23 * vector.w,
-                lhs.m30 * vector.x + lhs.m31 * vector.y + lhs.m32 * vector.z + lhs.m33 * vector.w);
-        }
-
-        public static bool operator ==(Matrix4x4 lhs, Matrix4x4 rhs)
-        {
-            return lhs.GetColumn(0) == rhs.GetColumn(0) && lhs.GetColumn(1) == rhs.GetColumn(1)
-                && lhs.GetColumn(2) == rhs.GetColumn(2) && lhs.GetColumn(3) == rhs.GetColumn(3);
-        }
-
-        public static bool operator !=(Matrix4x4 lhs, Matrix4x4 rhs) => !(lhs == rhs);
 
         // Determinant of the 3x3 matrix left after removing one row and one column.
         private float Minor(int skipRow, int skipColumn)

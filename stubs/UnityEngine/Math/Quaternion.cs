@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public struct Quaternion : System.IEquatable<Quaternion>
     {
-        public const float kEpsilon = 1e-6f;
-
         public float x;
         public float y;
         public float z;
@@ -21,19 +19,6 @@ namespace UnityEngine
         }
 
         public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
-
-        public Quaternion normalized
-        {
-            get
-            {
-                var length = (float)System.Math.Sqrt(Dot(this, this));
-                if (length < Mathf.Epsilon)
-                {
-                    return identity;
-                }
-                return new Quaternion(x / length, y / length, z / length, w / length);
-            }
-        }
 
         // Degrees in [0, 360), Unity's order: z about forward, then x about right, then y about up.
         public Vector3 eulerAngles
@@ -91,34 +76,6 @@ namespace UnityEngine
             return new Quaternion(n.x * s, n.y * s, n.z * s, (float)System.Math.Cos(half));
         }
 
-        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
-        {
-            var from = fromDirection.normalized;
-            var to = toDirection.normalized;
-            if (from.sqrMagnitude < 0.5f || to.sqrMagnitude < 0.5f)
-            {
-                return identity;
-            }
-            var d = Vector3.Dot(from, to);
-            if (d >= 1f - kEpsilon)
-            {
-                return identity;
-            }
-            if (d <= -1f + kEpsilon)
-            {
-                // Opposite directions: half a turn about any axis perpendicular to from.
-                var axis = Vector3.Cross(Vector3.right, from);
-                if (axis.sqrMagnitude < 1e-6f)
-                {
-                    axis = Vector3.Cross(Vector3.up, from);
-                }
-                return AngleAxis(180f, axis);
-            }
-            var c = Vector3.Cross(from, to);
-            var s = (float)System.Math.Sqrt((1f + d) * 2f);
-            return new Quaternion(c.x / s, c.y / s, c.z / s, s * 0.5f);
-        }
-
         public static Quaternion Inverse(Quaternion rotation)
         {
             var n = Dot(rotation, rotation);
@@ -132,12 +89,6 @@ namespace UnityEngine
         public static float Dot(Quaternion a, Quaternion b)
         {
             return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-        }
-
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            var d = System.Math.Min(System.Math.Abs(Dot(a, b)), 1f);
-            return d > 1f - kEpsilon ? 0f : (float)System.Math.Acos(d) * 2f * Mathf.Rad2Deg;
         }
 
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
@@ -156,10 +107,6 @@ namespace UnityEngine
             var t = Vector3.Cross(q, point) * 2f;
             return point + t * rotation.w + Vector3.Cross(q, t);
         }
-
-        // Equal when the dot product is within kEpsilon of 1, as in Unity.
-        public static bool operator ==(Quaternion lhs, Quaternion rhs) => Dot(lhs, rhs) > 1f - kEpsilon;
-        public static bool operator !=(Quaternion lhs, Quaternion rhs) => !(lhs == rhs);
 
         private static float WrapDegrees(float angle)
         {

@@ -7,19 +7,8 @@ namespace UnityEngine
 
         private static System.Random _random = new System.Random();
 
-        public static void InitState(int seed)
-        {
-            _random = new System.Random(seed);
-        }
-
         // In [0, 1], both ends included, as in Unity.
         public static float value => _random.Next(0, Steps + 1) / (float)Steps;
-
-        // In [min, max], both ends included.
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            return minInclusive + (maxInclusive - minInclusive) * value;
-        }
 
         // In [min, max): max excluded; min when they are equal; (max, min] when min > max, as in Unity.
         public static int Range(int minInclusive, int maxExclusive)

@@ -32,7 +32,5 @@ namespace UnityEngine
         /// The hit rigidbody's object when it has one, else the hit collider's, as in Unity.
         /// </summary>
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider != null ? collider.gameObject : null;
-
-        public Transform transform => rigidbody != null ? rigidbody.transform : collider != null ? collider.transform : null;
     }
 }

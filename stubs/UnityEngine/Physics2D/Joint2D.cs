@@ -11,8 +11,6 @@ namespace UnityEngine
 
     public class AnchoredJoint2D : Joint2D
     {
-        public Vector2 anchor { get; set; }
-
         public Vector2 connectedAnchor { get; set; }
 
         public bool autoConfigureConnectedAnchor { get; set; } = true;

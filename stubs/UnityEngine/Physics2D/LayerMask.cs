@@ -23,12 +23,6 @@ namespace UnityEngine
             LayerNames[5] = "UI";
         }
 
-        public int value
-        {
-            get => _mask;
-            set => _mask = value;
-        }
-
         public static implicit operator int(LayerMask mask)
         {
             return mask._mask;
@@ -87,16 +81,6 @@ namespace UnityEngine
             }
 
             return free;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= LayerNames.Length)
-            {
-                return "";
-            }
-
-            return LayerNames[layer] ?? "";
         }
 
         public override string ToString()

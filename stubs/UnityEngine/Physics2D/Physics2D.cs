@@ -10,11 +10,8 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
-
-        public static PhysicsScene2D defaultPhysicsScene => new PhysicsScene2D(PhysicsWorld2D.Default);
 
         public static bool Simulate(float step)
         {

@@ -19,11 +19,6 @@ namespace UnityEngine
             return new PhysicsScene2D(PhysicsWorld2D.ForScene(scene));
         }
 
-        public bool IsValid()
-        {
-            return _world != null;
-        }
-
         /// <summary>
         /// Steps this world's bodies by step seconds and reports the contacts that begin.
         /// </summary>

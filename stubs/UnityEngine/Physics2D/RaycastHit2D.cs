@@ -31,8 +31,6 @@ namespace UnityEngine
 
         public float fraction { get; set; }
 
-        public Collider2D collider => _collider;
-
         public Rigidbody2D rigidbody => _collider != null ? _collider.attachedRigidbody : null;
 
         /// <summary>

@@ -1,6 +1,4 @@
 // Stand-in for Unity's UnityEngine.Rigidbody2D, written for this game; not Unity's code.
-using System;
-
 namespace UnityEngine
 {
     /// <summary>
@@ -13,7 +11,6 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         private Vector2 _velocity;
-        private float _angularVelocity;
         private float _mass = 1f;
         private float _gravityScale = 1f;
         private RigidbodyType2D _bodyType = RigidbodyType2D.Dynamic;
@@ -34,60 +31,10 @@ namespace UnityEngine
             set => _velocity = _bodyType == RigidbodyType2D.Static ? Vector2.zero : value;
         }
 
-        /// <summary>
-        /// Degrees per second about the z axis.
-        /// </summary>
-        public float angularVelocity
-        {
-            get => _angularVelocity;
-            set => _angularVelocity = _bodyType == RigidbodyType2D.Static ? 0f : value;
-        }
-
-        public float mass
-        {
-            get => _mass;
-            set => _mass = Math.Max(value, 0.0001f);
-        }
-
         public float gravityScale
         {
             get => _gravityScale;
             set => _gravityScale = value;
-        }
-
-        public RigidbodyType2D bodyType
-        {
-            get => _bodyType;
-            set
-            {
-                _bodyType = value;
-                if (value == RigidbodyType2D.Static)
-                {
-                    _velocity = Vector2.zero;
-                    _angularVelocity = 0f;
-                }
-
-                _force = Vector2.zero;
-            }
-        }
-
-        /// <summary>
-        /// True for a kinematic body; false makes a kinematic body dynamic and leaves a static one.
-        /// </summary>
-        public bool isKinematic
-        {
-            get => _bodyType == RigidbodyType2D.Kinematic;
-            set
-            {
-                if (value)
-                {
-                    bodyType = RigidbodyType2D.Kinematic;
-                }
-                else if (_bodyType == RigidbodyType2D.Kinematic)
-                {
-                    bodyType = RigidbodyType2D.Dynamic;
-                }
-            }
         }
 
         /// <summary>
@@ -138,11 +85,6 @@ namespace UnityEngine
             if (_velocity.x != 0f || _velocity.y != 0f)
             {
                 position += _velocity * deltaTime;
-            }
-
-            if (_angularVelocity != 0f)
-            {
-                transform.Rotate(0f, 0f, _angularVelocity * deltaTime);
             }
         }
     }

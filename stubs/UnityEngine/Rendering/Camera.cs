@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         [SerializeField] private float _orthographicSize = 5f;
-        [SerializeField] private bool _orthographic = true;
         [System.NonSerialized] private float _aspect;
         [System.NonSerialized] private bool _aspectSet;
 
@@ -15,12 +14,6 @@ namespace UnityEngine
         {
             get { return _orthographicSize; }
             set { _orthographicSize = value; }
-        }
-
-        public bool orthographic
-        {
-            get { return _orthographic; }
-            set { _orthographic = value; }
         }
 
         public float aspect

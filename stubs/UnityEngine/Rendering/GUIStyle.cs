@@ -13,20 +13,11 @@ namespace UnityEngine
     {
         Normal,
         Bold,
-        Italic,
-        BoldAndItalic,
     }
 
     public enum TextAnchor
     {
         UpperLeft,
-        UpperCenter,
-        UpperRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight,
+        MiddleLeft = 3,
     }
 }

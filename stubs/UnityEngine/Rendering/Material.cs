@@ -15,26 +15,11 @@ namespace UnityEngine
             this.shader = shader;
         }
 
-        public Material(Material source)
-        {
-            shader = source.shader;
-            name = source.name;
-            foreach (var pair in source._floats)
-            {
-                _floats[pair.Key] = pair.Value;
-            }
-        }
-
         public Shader shader { get; set; }
 
         public void SetFloat(string name, float value)
         {
             _floats[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            return _floats.TryGetValue(name, out var value) ? value : 0f;
         }
 
         /// <summary>Names the shader and lists the floats, so an inspector view shows them.</summary>

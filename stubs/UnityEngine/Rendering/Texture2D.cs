@@ -41,20 +41,6 @@ namespace UnityEngine
             return _pixels[Index(x, y)];
         }
 
-        public void SetPixels(Color[] colors)
-        {
-            if (colors == null || colors.Length < _pixels.Length)
-            {
-                throw new ArgumentException("SetPixels needs " + _pixels.Length + " colors");
-            }
-            Array.Copy(colors, _pixels, _pixels.Length);
-        }
-
-        public Color[] GetPixels()
-        {
-            return (Color[])_pixels.Clone();
-        }
-
         /// <summary>Unity uploads the pixels to the GPU here; there is no GPU, so nothing is left to do.</summary>
         public void Apply()
         {

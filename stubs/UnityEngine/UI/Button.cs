@@ -14,12 +14,6 @@ namespace UnityEngine.UI
 
         public UnityEvent onClick => _onClick;
 
-        public bool interactable
-        {
-            get => _interactable;
-            set => _interactable = value;
-        }
-
         public void OnPointerClick(PointerEventData eventData)
         {
             if (eventData.button != PointerEventData.InputButton.Left || !isActiveAndEnabled || !_interactable)
