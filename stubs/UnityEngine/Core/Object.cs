@@ -144,5 +144,10 @@ namespace UnityEngine
         {
             return !(a == b);
         }
+
+        public static implicit operator bool(Object o)
+        {
+            return !IsNull(o);
+        }
     }
 }
