@@ -83,14 +83,7 @@ namespace UnityEngine
 
             bool wasLive = IsLive;
             _activeSelf = value;
-            if (!wasLive && IsLive)
-            {
-                Lifecycle.Activate(this);
-            }
-            else if (wasLive && !IsLive)
-            {
-                Lifecycle.Deactivate(this);
-            }
+            Lifecycle.LiveChanged(this, wasLive);
         }
 
         public bool CompareTag(string tag)

@@ -125,6 +125,21 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Activates or deactivates the object when a change made it start or stop being live.
+        /// </summary>
+        internal static void LiveChanged(GameObject go, bool wasLive)
+        {
+            if (!wasLive && go.IsLive)
+            {
+                Activate(go);
+            }
+            else if (wasLive && !go.IsLive)
+            {
+                Deactivate(go);
+            }
+        }
+
+        /// <summary>
         /// Disables the components of an object that stopped being live, and of its children; their
         /// coroutines stop.
         /// </summary>

@@ -276,14 +276,7 @@ namespace UnityEngine.SceneManagement
             go.scene.Data.Roots.Remove(go);
             go.scene = scene;
             scene.Data.Roots.Add(go);
-            if (!wasLive && go.IsLive)
-            {
-                Lifecycle.Activate(go);
-            }
-            else if (wasLive && !go.IsLive)
-            {
-                Lifecycle.Deactivate(go);
-            }
+            Lifecycle.LiveChanged(go, wasLive);
         }
     }
 }

@@ -179,14 +179,7 @@ namespace UnityEngine
                 _localScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
             }
 
-            if (!wasLive && go.IsLive)
-            {
-                Lifecycle.Activate(go);
-            }
-            else if (wasLive && !go.IsLive)
-            {
-                Lifecycle.Deactivate(go);
-            }
+            Lifecycle.LiveChanged(go, wasLive);
         }
 
         private static float Divide(float value, float by)
@@ -214,9 +207,7 @@ namespace UnityEngine
         /// </summary>
         internal void ReplaceTransform(Transform old)
         {
-            _localPosition = old._localPosition;
-            _localRotation = old._localRotation;
-            _localScale = old._localScale;
+            CopyLocalValues(old);
             _parent = old._parent;
             if (_parent != null)
             {
