@@ -57,7 +57,7 @@ namespace Boot
                 switch (words[0])
                 {
                     case "click":
-                        PointerInput.Click(Find(words[1], Index(words, 2)));
+                        PointerInput.Click(Target(words, true));
                         break;
                     case "begin":
                     case "move":
@@ -65,10 +65,10 @@ namespace Boot
                         Drag(words);
                         break;
                     case "enter":
-                        PointerInput.Enter(Find(words[1], 1));
+                        PointerInput.Enter(Target(words, false));
                         break;
                     case "exit":
-                        PointerInput.Exit(Find(words[1], 1));
+                        PointerInput.Exit(Target(words, false));
                         break;
                     case "key":
                         Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
@@ -77,7 +77,7 @@ namespace Boot
                         EngineLoop.RunSeconds(Number(words[1]));
                         return;
                     case "show":
-                        Show(Find(words[1], Index(words, 2)));
+                        Show(Target(words, true));
                         return;
                     case "button":
                         InvokeButton(words);
@@ -104,9 +104,15 @@ namespace Boot
             return float.Parse(word, CultureInfo.InvariantCulture);
         }
 
-        private static int Index(string[] words, int at)
+        /// <summary>
+        /// The object a command names: the rest of the line, which may hold spaces; where counted,
+        /// a last whole number after the first word of the name is N.
+        /// </summary>
+        private static GameObject Target(string[] words, bool counted)
         {
-            return words.Length > at ? int.Parse(words[at]) : 1;
+            var indexed = counted && words.Length > 2 && int.TryParse(words[^1], out _);
+            var name = string.Join(" ", words, 1, words.Length - (indexed ? 2 : 1));
+            return Find(name, indexed ? int.Parse(words[^1]) : 1);
         }
 
         private static void Drag(string[] words)

@@ -100,11 +100,6 @@ namespace UnityEngine
 
         public Transform root => _parent == null ? this : _parent.root;
 
-        public Transform GetChild(int index)
-        {
-            return Children[index];
-        }
-
         /// <summary>
         /// Finds a direct child by name, or a path of names separated by '/'.
         /// </summary>
