@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace GalriTec.Common.Linker
@@ -34,7 +35,7 @@ namespace GalriTec.Common.Linker
                 return go;
             }
 
-            var found = FindDescendant(transform, name);
+            var found = GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t != transform && t.name == name);
             if (found == null)
             {
                 Debug.LogError($"Linker: no child named {name}");
@@ -43,25 +44,6 @@ namespace GalriTec.Common.Linker
 
             _linked[name] = found.gameObject;
             return found.gameObject;
-        }
-
-        private static Transform FindDescendant(Transform parent, string name)
-        {
-            foreach (Transform child in parent)
-            {
-                if (child.name == name)
-                {
-                    return child;
-                }
-
-                var found = FindDescendant(child, name);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-
-            return null;
         }
     }
 }

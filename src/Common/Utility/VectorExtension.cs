@@ -24,8 +24,7 @@ namespace GalriTec.Common.Utility
                 angle = 0;
             }
 
-            float radius = MathF.Sqrt(vector.x * vector.x + vector.y * vector.y);
-            return new Vector2(angle, radius);
+            return new Vector2(angle, vector.magnitude);
         }
     }
 }
