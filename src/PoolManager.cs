@@ -173,8 +173,9 @@ public class PoolManager : MonoSingleton<PoolManager>
             }
         }
 
-        // Emptying happens before the root is destroyed, because destroying the root also takes
-        // its children with it.
+        // Objects still in use are moved out of the root first, so destroying the root takes none
+        // of them with it.
+        GetRootOfPool(poolName).DetachChildren();
         Destroy(GetRootOfPool(poolName).gameObject);
         Instance.poolRoots.Remove(poolName);
     }

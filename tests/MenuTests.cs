@@ -1,10 +1,49 @@
 using System.IO;
+using GalriTec.Common.Attributes;
+using GalriTec.Common.Core.UIManager;
+using UnityEngine;
+using UnityEngine.AddressableAssets;
 using Xunit;
 
 namespace GalriTec.Tests
 {
     public class MenuTests
     {
+        [ResourceConfig("Tests/PlainMenu")]
+        private class PlainMenu : UIMenu { }
+
+        [Fact]
+        public void ASceneUIManagerRegistersMenusOpensThemInactiveAndForgetsThemDestroyed()
+        {
+            var placed = new GameObject("UIManager").AddComponent<UIManager>();
+            var inactive = new GameObject("Inactive", typeof(Canvas));
+            inactive.SetActive(false);
+            try
+            {
+                Assert.Same(placed, UIManager.Instance);
+
+                var menu = inactive.AddComponent<PlainMenu>();
+                placed.OpenMenu(menu);
+                Assert.True(menu.IsOpen && inactive.activeSelf);
+
+                using (Host.Prefabs())
+                {
+                    Addressables.RegisterPrefab("Tests/PlainMenu", new GameObject("PlainMenu", typeof(Canvas), typeof(PlainMenu)));
+                }
+                var created = placed.CreateMenuAsync<PlainMenu>();
+                EngineLoop.Step();
+                Assert.True(placed.TryGetMenu(out PlainMenu found) && found == created.Result);
+                placed.DestroyMenu((UIMenu)found);
+                Assert.False(placed.TryGetMenu(out found));
+            }
+            finally
+            {
+                UIManager.DestroyInstance();
+                Object.DestroyImmediate(inactive);
+                EngineLoop.Step();
+            }
+        }
+
         [Fact]
         public void StartMenuButtonsLogOpenTheLevelsAndQuit()
         {

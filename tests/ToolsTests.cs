@@ -137,6 +137,7 @@ public class ToolsTests
             Assert.Same(comp, PoolManager.GetCompFromPool("TestPool", compPrefab));
 
             PoolManager.ReturnToPool("TestPool", item);
+            var inUse = PoolManager.GetGoFromPool("TestPool", prefab);
             PoolManager.ReturnGoToPool("TestPool", go);
             PoolManager.ReturnCompToPool("TestPool", comp);
             var root = PoolManager.GetRootOfPool("TestPool");
@@ -146,6 +147,8 @@ public class ToolsTests
             Assert.True(root != null);
             EngineLoop.Step();
             Assert.True(root == null && go == null && comp == null);
+            Assert.True(inUse != null && inUse.activeSelf);
+            Object.DestroyImmediate(inUse);
         }
         finally
         {

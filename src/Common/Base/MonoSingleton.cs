@@ -38,15 +38,14 @@ namespace GalriTec.Common.Base
         }
 
         /// <summary>
-        /// Builds a new GameObject named after T and calls OnAwake on it; does nothing if an
+        /// Builds a new GameObject named after T, whose Awake registers it; does nothing if an
         /// instance already exists.
         /// </summary>
         public static void CreateInstance()
         {
             if (_instance == null)
             {
-                _instance = new GameObject(typeof(T).Name).AddComponent<T>();
-                _instance.OnAwake();
+                new GameObject(typeof(T).Name).AddComponent<T>();
             }
         }
 
@@ -60,6 +59,19 @@ namespace GalriTec.Common.Base
                 _instance.OnDestroy();
                 Destroy(_instance.gameObject);
                 _instance = null;
+            }
+        }
+
+        /// <summary>
+        /// The first instance to awaken, built or placed in a scene, becomes the instance and runs
+        /// OnAwake.
+        /// </summary>
+        protected virtual void Awake()
+        {
+            if (_instance == null)
+            {
+                _instance = (T)this;
+                _instance.OnAwake();
             }
         }
 

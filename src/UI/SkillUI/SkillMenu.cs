@@ -221,9 +221,12 @@ namespace GalriTec.UI.SkillUI
 
         private void OnEndDrag()
         {
-            // When the skill left Running mid-drag, _curModule stays set and blocks new drags.
+            // When the skill left Running mid-drag, the drag only ends: its state is left as it is.
             if (_curModule.Skill.CurrentState != SkillState.Running)
             {
+                CloseCancelArea();
+                _dragDirectionImgImage.gameObject.SetActive(false);
+                _curModule = null;
                 return;
             }
 

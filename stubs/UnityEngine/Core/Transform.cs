@@ -177,6 +177,17 @@ namespace UnityEngine
             Lifecycle.LiveChanged(go, wasLive);
         }
 
+        /// <summary>
+        /// Moves every child to the scene's root, keeping its world placement.
+        /// </summary>
+        public void DetachChildren()
+        {
+            foreach (var child in Children.ToList())
+            {
+                child.SetParent(null);
+            }
+        }
+
         private static float Divide(float value, float by)
         {
             return Mathf.Approximately(by, 0f) ? value : value / by;

@@ -143,7 +143,8 @@ namespace GalriTec.Common.Core.UIManager
 
         private void RemoveMenu<T>(T menu) where T : UIMenu
         {
-            var type = typeof(T);
+            // The menu's runtime type, so a menu passed as a base type is still found.
+            var type = menu.GetType();
             if (_typeToMenus.TryGetValue(type, out var menuList))
             {
                 // An emptied list stays in the dictionary; TryGetMenu treats it as absent.

@@ -21,10 +21,10 @@ namespace GalriTec.Common.Core.UIManager
         /// </summary>
         public virtual void Open()
         {
-            IsOpen = true;
             // Subclasses should call the base so that IsOpen matches the object's active state,
-            // which UIManager relies on.
+            // which UIManager relies on. It is set after activation, which may run Awake.
             gameObject.SetActive(true);
+            IsOpen = true;
         }
 
         /// <summary>
