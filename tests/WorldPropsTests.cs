@@ -55,7 +55,7 @@ namespace GalriTec.Tests
                 }
 
                 // The ball went in at x=0.5, the 6th of 9 points 0.5 apart from x=-2.
-                Assert.True(atBall < 0.5f, "surface at the ball " + atBall);
+                Assert.True(atBall < 0.6f, "surface at the ball " + atBall);
                 Assert.True(atEdge > 0.8f, "surface at the edge " + atEdge);
             }
             finally

@@ -13,7 +13,7 @@ namespace GalriTec.GameGraphics
         public float MoveScale;
         private Vector2 _camStartPos;
 
-        private Vector2 _startPos;
+        private Vector3 _startPos;
         private CameraController _cameraController;
 
         private void Start()
@@ -42,7 +42,8 @@ namespace GalriTec.GameGraphics
         private void OnCameraPositionChange(Vector2 camPos)
         {
             // A MoveScale of 1 moves the object with the camera, and 0 keeps it fixed.
-            transform.position = _startPos + (camPos - _camStartPos) * MoveScale;
+            // Only x and y move, so the object keeps its depth.
+            transform.position = _startPos + (Vector3)((camPos - _camStartPos) * MoveScale);
         }
     }
 }

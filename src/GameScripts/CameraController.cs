@@ -55,7 +55,7 @@ namespace GalriTec.GameScripts
 
         private void OnDestroy()
         {
-            Instance = null;
+            if (Instance == this) Instance = null;
         }
 
         private void LateUpdate()

@@ -178,8 +178,8 @@ namespace GalriTec.GameScripts
                 _extraHeight[i] = x;
             }
 
-            // Eight passes spread each point's height difference into its neighbours' velocities;
-            // more passes carry ripples further per step.
+            // Eight passes spread each point's height difference into its neighbours' velocities
+            // and heights; more passes carry ripples further per step.
             for (int j = 0; j < 8; j++)
             {
                 for (int i = 0; i < _pointsCount; i++)
@@ -196,19 +196,19 @@ namespace GalriTec.GameScripts
                         velocities[i + 1] += rightDeltas[i];
                     }
                 }
-            }
 
-            //Move our values
-            for (int i = 0; i < _pointsCount; i++)
-            {
-                if (i > 0)
+                //Move our values
+                for (int i = 0; i < _pointsCount; i++)
                 {
-                    _extraHeight[i - 1] += leftDeltas[i];
-                }
+                    if (i > 0)
+                    {
+                        _extraHeight[i - 1] += leftDeltas[i];
+                    }
 
-                if (i < _pointsCount - 1)
-                {
-                    _extraHeight[i + 1] += rightDeltas[i];
+                    if (i < _pointsCount - 1)
+                    {
+                        _extraHeight[i + 1] += rightDeltas[i];
+                    }
                 }
             }
         }

@@ -78,8 +78,8 @@ namespace GalriTec.GameWorld
             Debug.Log("尝试运行世界");
             try
             {
-                // One module throwing stops later modules from running, but RunWorldEvent is still
-                // posted.
+                // One module throwing stops later modules from running, and the world is not
+                // reported as run.
                 foreach (var module in _modules)
                 {
                     module.RunModule();
@@ -88,6 +88,7 @@ namespace GalriTec.GameWorld
             catch (Exception e)
             {
                 Debug.Log(e);
+                return;
             }
             Debug.Log("运行世界成功");
             

@@ -115,9 +115,17 @@ namespace UnityEngine.AddressableAssets
             }));
         }
 
-        /// <summary>Gives back one load of a loaded asset; the last one destroys it.</summary>
+        /// <summary>Gives back one load of a loaded asset, or of each in a list of them; the last one destroys it.</summary>
         public static void Release<TObject>(TObject obj)
         {
+            if (obj is IList assets)
+            {
+                foreach (var asset in assets)
+                {
+                    Release(asset);
+                }
+                return;
+            }
             foreach (var pair in _loaded)
             {
                 if (ReferenceEquals(pair.Value.Asset, obj))

@@ -151,6 +151,7 @@ namespace GalriTec.Common.Core
                     InnerConfigs.Add(configType, configData);
                 }
             }
+            UnityEngine.AddressableAssets.Addressables.Release(result);
         }
 
         static private void LoadUserConfigs()

@@ -71,16 +71,15 @@ namespace GalriTec.Common.Utility
                 builder.Append(info.FieldType.Name);
                 builder.Append(',');
             }
-            // Each Remove drops the trailing comma. When no fields remain, it removes the previous
-            // newline instead, or throws on an empty builder.
-            builder.Remove(builder.Length - 1, 1);
+            // Each Remove drops the trailing comma, which is there only when some field remains.
+            if (fieldInfos.Count > 0) builder.Remove(builder.Length - 1, 1);
             builder.Append('\n');
             foreach (FieldInfo info in fieldInfos)
             {
                 builder.Append(info.Name);
                 builder.Append(',');
             }
-            builder.Remove(builder.Length - 1, 1);
+            if (fieldInfos.Count > 0) builder.Remove(builder.Length - 1, 1);
             builder.Append('\n');
             foreach (var dataLine in dataLines)
             {
@@ -89,7 +88,7 @@ namespace GalriTec.Common.Utility
                     builder.Append(info.GetValue(dataLine));
                     builder.Append(',');
                 }
-                builder.Remove(builder.Length - 1, 1);
+                if (fieldInfos.Count > 0) builder.Remove(builder.Length - 1, 1);
                 builder.Append('\n');
             }
             return builder.ToString();
@@ -97,9 +96,8 @@ namespace GalriTec.Common.Utility
 
         private static FieldInfo[] GetFieldInfos<T>() where T : CsvLineData
         {
-            // Static fields are included too. Their values are shared between all rows rather than
-            // stored per row.
-            return typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.Static);
+            // Instance fields only, since each row keeps its own values.
+            return typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public);
         }
 
         private static List<T> CreateDatas<T>(List<string> fieldNames, List<string> fieldTypeNames, List<string[]> csvDataLines)

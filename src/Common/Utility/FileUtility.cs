@@ -23,7 +23,8 @@ namespace GalriTec.Common.Utility
             if (!File.Exists(filePath))
             {
                 string dir = Path.GetDirectoryName(filePath);
-                if (!Directory.Exists(dir))
+                // A bare file name has no directory part to create.
+                if (dir != "" && !Directory.Exists(dir))
                 {
                     Directory.CreateDirectory(dir);
                 }

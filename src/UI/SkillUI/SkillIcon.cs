@@ -25,6 +25,8 @@ namespace GalriTec.UI.SkillUI
             // Rebinding first drops the old skill's handlers, update subscription and material.
             if (_skill != null)
             {
+                // A cooling skill's material leaves the images before it is destroyed.
+                OnLeaveSkillState(_skill, _skill.CurrentState);
                 UnBindSkill();
             }
 

@@ -30,6 +30,7 @@ namespace GalriTec.Common.Core.GameAddresses
         {
             var textAsset = await Addressables.LoadAssetAsync<TextAsset>(GameAddressesPath);
             _gameAddresses = GalriTec.Common.Utility.JsonNetUtility.FromJson<Dictionary<string, AddressedFolder>>(textAsset.text, true);
+            Addressables.Release(textAsset);
         }
 
         /// <summary>

@@ -187,6 +187,8 @@ namespace GalriTec.Common.Core.Localization
 
             if (_config.DefaultLanguage != _curLanguage.Name)
             {
+                // The built-in config is kept as loaded; the player's choice goes in a new one.
+                if (_config == GameConfig.GetConfig<LocalizationConfig>(true)) _config = new LocalizationConfig();
                 _config.DefaultLanguage = _curLanguage.Name;
                 GameConfig.SaveConfig(_config);
                 GameConfig.SaveAllConfigs();
