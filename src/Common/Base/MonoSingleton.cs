@@ -71,7 +71,7 @@ namespace GalriTec.Common.Base
             if (_instance == null)
             {
                 _instance = (T)this;
-                _instance.OnAwake();
+                OnAwake();
             }
         }
 

@@ -221,20 +221,17 @@ namespace GalriTec.UI.SkillUI
 
         private void OnEndDrag()
         {
-            // When the skill left Running mid-drag, the drag only ends: its state is left as it is.
-            if (_curModule.Skill.CurrentState != SkillState.Running)
-            {
-                CloseCancelArea();
-                _dragDirectionImgImage.gameObject.SetActive(false);
-                _curModule = null;
-                return;
-            }
-
             CloseCancelArea();
             _dragDirectionImgImage.gameObject.SetActive(false);
             DraggingControlModule controlModule = _curModule;
             // Cleared before state changes so listeners see no active drag.
             _curModule = null;
+            // When the skill left Running mid-drag, the drag only ends: its state is left as it is.
+            if (controlModule.Skill.CurrentState != SkillState.Running)
+            {
+                return;
+            }
+
             // A cancelled drag or a failed invoke returns the skill to Ready without a cooldown.
             if (!controlModule.IsCancelling && controlModule.InvokeSkill())
             {
