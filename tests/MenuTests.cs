@@ -30,6 +30,7 @@ namespace GalriTec.Tests
                 {
                     Addressables.RegisterPrefab("Tests/PlainMenu", new GameObject("PlainMenu", typeof(Canvas), typeof(PlainMenu)));
                 }
+                EngineLoop.Install();
                 var created = placed.CreateMenuAsync<PlainMenu>();
                 EngineLoop.Step();
                 Assert.True(placed.TryGetMenu(out PlainMenu found) && found == created.Result);
