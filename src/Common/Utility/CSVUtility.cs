@@ -34,13 +34,11 @@ namespace GalriTec.Common.Utility
                 return new List<T>();
             }
 
-            List<string> fieldNames = new List<string>(stringLines[0]);
-            List<string> fieldTypeNames = new List<string>(stringLines[1]);
+            List<string> fieldTypeNames = new List<string>(stringLines[0]);
+            List<string> fieldNames = new List<string>(stringLines[1]);
             List<string[]> dataLines = stringLines.GetRange(2, stringLines.Count - 2);
 
-            // The arguments are passed as (types, names), but CreateDatas declares them as (names,
-            // types).
-            return CreateDatas<T>(fieldTypeNames, fieldNames, dataLines);
+            return CreateDatas<T>(fieldNames, fieldTypeNames, dataLines);
         }
 
         public static string Save<T>() where T : CsvLineData
