@@ -125,11 +125,11 @@ public class PoolManager : MonoSingleton<PoolManager>
         return comp;
     }
 
-    public static void ReturnCompToPool(string poolName, Component campPrefabInstance)
+    public static void ReturnCompToPool(string poolName, Component compPrefabInstance)
     {
-        campPrefabInstance.transform.SetParent(GetRootOfPool(poolName));
-        campPrefabInstance.gameObject.SetActive(false);
-        Instance.compPools[poolName].Push(campPrefabInstance);
+        compPrefabInstance.transform.SetParent(GetRootOfPool(poolName));
+        compPrefabInstance.gameObject.SetActive(false);
+        Instance.compPools[poolName].Push(compPrefabInstance);
     }
 
     /// <summary>
@@ -157,19 +157,19 @@ public class PoolManager : MonoSingleton<PoolManager>
             }
         }
 
-        if (Instance.goPools.TryGetValue(poolName, out var pool2))
+        if (Instance.goPools.TryGetValue(poolName, out var goPool))
         {
-            while (pool2.Count > 0)
+            while (goPool.Count > 0)
             {
-                Destroy(pool2.Pop());
+                Destroy(goPool.Pop());
             }
         }
 
-        if (Instance.compPools.TryGetValue(poolName, out var pool3))
+        if (Instance.compPools.TryGetValue(poolName, out var compPool))
         {
-            while (pool3.Count > 0)
+            while (compPool.Count > 0)
             {
-                Destroy(pool3.Pop().gameObject);
+                Destroy(compPool.Pop().gameObject);
             }
         }
 

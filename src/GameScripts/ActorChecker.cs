@@ -35,14 +35,14 @@ namespace GalriTec.GameScripts
             else if (other.CompareTag("PickUp"))
             {
                 // Pick-ups are found by tag, but the PickUpBase component must also be present.
-                var pitTrigger = other.GetComponent<PickUpBase>();
-                if (pitTrigger == null)
+                var pickUp = other.GetComponent<PickUpBase>();
+                if (pickUp == null)
                 {
                     Debug.LogError("No Pick up component added");
                     return;
                 }
 
-                pitTrigger.PickUp();
+                pickUp.PickUp();
             }
         }
 

@@ -134,7 +134,7 @@ namespace GalriTec.SheepRendering
                 // 270°.
                 var angle = 2f * Mathf.PI / WoolCount * i;
                 var dir = new Vector2(Mathf.Cos(angle), Mathf.Sin(angle));
-                var wooStartPos = dir * WoolStartRadius;
+                var woolStartPos = dir * WoolStartRadius;
 
                 // Adds 0 to WoolPointRandomLimit-1 extra points (Range's int max is exclusive) so
                 // strands differ in length.
@@ -143,7 +143,7 @@ namespace GalriTec.SheepRendering
 
                 for (var j = 0; j < pointCount; j++)
                 {
-                    var pos = wooStartPos + dir * WoolPointDistance * j + (Vector2)transform.position;
+                    var pos = woolStartPos + dir * WoolPointDistance * j + (Vector2)transform.position;
                     points.Add(pos);
                     // lastPoints equals points, so strands start at rest.
                     lastPoints.Add(pos);
@@ -152,7 +152,7 @@ namespace GalriTec.SheepRendering
 
                 // 生成固定在骨头上的弹簧
                 pinConstraints.Add(new PinConstraint
-                    { P = startIndex, Pin = wooStartPos });
+                    { P = startIndex, Pin = woolStartPos });
 
                 // 生成任意相邻的弹簧约束
                 for (var j = 0; j < pointCount - 1; j++)
@@ -189,7 +189,7 @@ namespace GalriTec.SheepRendering
             {
                 var constraint = pinConstraints[i];
                 var p = points[constraint.P];
-                var pin = pinConstraints[i].Pin;
+                var pin = constraint.Pin;
                 
                 // localToWorldMatrix applies at every call, so moving the transform drags the pins
                 // along.

@@ -143,7 +143,7 @@ namespace GalriTec.Common.Core
                 var json = asset.text;
                 // An asset maps to its type by exact class name; a name with no matching type
                 // gives null, which is then passed to FromJson.
-                var configType = subclassTypes.Find(configType => configType.Name == asset.name);
+                var configType = subclassTypes.Find(type => type.Name == asset.name);
                 if (JsonNetUtility.FromJson(json, configType) is ConfigData configData)
                 {
                     // Add throws if two assets share a type name, since the dictionary was cleared

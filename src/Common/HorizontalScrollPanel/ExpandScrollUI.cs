@@ -101,15 +101,15 @@ namespace GalriTec.Common.HorizontalScrollPanel
             foreach (var element in Elements)
             {
                 var rt = element.GetComponent<RectTransform>();
-                var child = rt.sizeDelta;
-                child.x = ShrinkWidth;
-                rt.sizeDelta = child;
+                var size = rt.sizeDelta;
+                size.x = ShrinkWidth;
+                rt.sizeDelta = size;
             }
 
             // The root is set to one shrunk width, so the visible window is one shrunk item wide.
-            var parent = ScrollRoot.sizeDelta;
-            parent.x = ShrinkWidth;
-            ScrollRoot.sizeDelta = parent;
+            var rootSize = ScrollRoot.sizeDelta;
+            rootSize.x = ShrinkWidth;
+            ScrollRoot.sizeDelta = rootSize;
         }
 
         private IEnumerator SetElementToCenter(ExpandElement element)

@@ -80,22 +80,21 @@ namespace GalriTec.GameWorld.Modules
         /// <param name="deltaTime"></param>
         public void Simulate(int times = 40, float deltaTime = 0.03f, Color color = default)
         {
-            // Holds the last emitted point position, despite the name.
-            var lastVelo = (Vector2)SimulationActorGO.transform.position;
+            var lastPointPos = (Vector2)SimulationActorGO.transform.position;
 
             for (var i = 0; i < times; i++)
             {
                 _simulatePhysicsScene.Simulate(deltaTime);
 
-                var curVelo = (Vector2)SimulationActorGO.transform.position;
-                var diffDis = Vector2.Distance(lastVelo, curVelo);
+                var curPos = (Vector2)SimulationActorGO.transform.position;
+                var diffDis = Vector2.Distance(lastPointPos, curPos);
 
                 // Drops evenly spaced points along each step; leftover distance under
                 // PredictPointDistance carries into the next step.
                 while (diffDis > PredictPointDistance)
                 {
-                    var insertPos = lastVelo + (curVelo - lastVelo).normalized * PredictPointDistance;
-                    lastVelo = insertPos;
+                    var insertPos = lastPointPos + (curPos - lastPointPos).normalized * PredictPointDistance;
+                    lastPointPos = insertPos;
 
                     var pointComp =
                         PoolManager.GetCompFromPool("PredictPoint", PredictPointPrefab) as SpriteRenderer;

@@ -49,8 +49,8 @@ namespace GalriTec.UI.LevelChoose
             // level show on return.
             foreach (var item in _worldNameToButtons)
             {
-                int starCot = Singleton<WorldDataManager>.Instance.GetWorldStarCount(item.Key);
-                item.Value.StarsUI.SetStarActiveCount(starCot);
+                int starCount = Singleton<WorldDataManager>.Instance.GetWorldStarCount(item.Key);
+                item.Value.StarsUI.SetStarActiveCount(starCount);
             }
         }
 

@@ -86,8 +86,8 @@ namespace GalriTec.Common.Core.SaveGame
             AllRecords.Clear();
             // 刷新
             var savesPath = GamePath.Create("Saves").UserPath;
-            var allFilePath = FileUtility.GetDirectorysAtRoot(savesPath);
-            foreach (var directoryInfo in allFilePath)
+            var saveFolders = FileUtility.GetDirectorysAtRoot(savesPath);
+            foreach (var directoryInfo in saveFolders)
             {
                 var path = Path.Combine(directoryInfo.FullName, RecordInfoFileName);
                 if (File.Exists(path))

@@ -206,10 +206,9 @@ namespace GalriTec.Common.Core.UIManager
         async private Task<T> InstantiateMenuAsync<T>() where T : UIMenu
         {
             // T must carry ResourceConfig, which gives the Addressables address.
-            var prefab = await Addressables.InstantiateAsync(AttributeUtility.
+            var instance = await Addressables.InstantiateAsync(AttributeUtility.
                 GetAttribute<ResourceConfigAttribute>(typeof(T)).ResPath);
-            var target = prefab.GetComponent<T>();
-            return target;
+            return instance.GetComponent<T>();
         }
 
         private void ReleaseMenuInstance<T>(T uiMenu) where T : UIMenu
