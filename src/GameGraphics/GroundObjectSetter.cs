@@ -48,7 +48,7 @@ namespace GalriTec.GameGraphics
                 }
                 else
                 {
-                    transform.position = (Vector2)hit.point + -detectDirection * SelfHeight;
+                    transform.position = hit.point + -detectDirection * SelfHeight;
                 }
 
                 return true;

@@ -29,8 +29,8 @@ namespace GalriTec.GameScripts
             {
                 return;
             }
-            wall.transform.localPosition = pos;
-            wall.transform.localScale = new Vector3(size.x, size.y, 1);
+            wall.localPosition = pos;
+            wall.localScale = new Vector3(size.x, size.y, 1);
         }
     }
 }

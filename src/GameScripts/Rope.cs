@@ -131,7 +131,7 @@ namespace GalriTec.GameScripts
             for (int i = 0; i < _nodesRigidbodies.Count - 1; i++)
             {
                 GameObject fragment = GameObject.Instantiate(_ropeFragmentPrefab);
-                fragment.gameObject.SetActive(true);
+                fragment.SetActive(true);
                 fragment.transform.SetParent(_ropeFragmentRoot.transform);
                 SpriteRenderer renderer = fragment.GetComponent<SpriteRenderer>();
                 _ropeFragmentRenderers.Add(renderer);

@@ -56,7 +56,7 @@ namespace GalriTec.UI
         private void OnClickPauseButton()
         {
             // The HUD is closed before the pause menu opens, and the continue button restores it.
-            UIManager.Instance.CloseMenu<WorldMenu>(this);
+            UIManager.Instance.CloseMenu(this);
             UIManager.Instance.OpenSingleMenuAsync<WorldPauseMenu>();
         }
     }

@@ -1,4 +1,3 @@
-using GalriTec.Common.Base;
 using GalriTec.Common.Core.UIManager;
 using GalriTec.GameApplications;
 using GalriTec.UI;
@@ -39,9 +38,9 @@ namespace GalriTec.GameWorld.Modules
             float finishTime = TimeModule.Instance.Time;
             int starCount = World.GetModule<TimeScoreModule>().GetScoreByCostTime(finishTime);
             // UI
-            MonoSingleton<UIManager>.Instance.CloseSingleMenu<SkillMenu>();
-            MonoSingleton<UIManager>.Instance.CloseSingleMenu<WorldMenu>();
-            MonoSingleton<UIManager>.Instance.CloseSingleMenu<TimeMenu>();
+            UIManager.Instance.CloseSingleMenu<SkillMenu>();
+            UIManager.Instance.CloseSingleMenu<WorldMenu>();
+            UIManager.Instance.CloseSingleMenu<TimeMenu>();
             // 慢动作1s
             TimeModule.Instance.TimeSpeed = 0.2f;
             // 暂停世界，发送完成事件
@@ -61,9 +60,9 @@ namespace GalriTec.GameWorld.Modules
         private void OnDeathEvent(DeathEvent e)
         {
             Debug.Log("死亡");
-            MonoSingleton<UIManager>.Instance.CloseSingleMenu<SkillMenu>();
-            MonoSingleton<UIManager>.Instance.CloseSingleMenu<WorldMenu>();
-            MonoSingleton<UIManager>.Instance.CloseSingleMenu<TimeMenu>();
+            UIManager.Instance.CloseSingleMenu<SkillMenu>();
+            UIManager.Instance.CloseSingleMenu<WorldMenu>();
+            UIManager.Instance.CloseSingleMenu<TimeMenu>();
             // The restart is posted one second after death. No pause is set, so the world keeps
             // simulating in between. AddTo drops the timer if this module goes away first.
             Observable.Timer(System.TimeSpan.FromSeconds(1)).Subscribe(_ =>

@@ -1,10 +1,8 @@
 using GalriTec.Common.Attributes;
-using GalriTec.Common.Base;
 using GalriTec.Common.Core.UIManager;
 using GalriTec.Common.Linker;
 using GalriTec.GameApplications;
 using GalriTec.LevelSystem;
-using GalriTec.UI.LevelChoose;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -37,8 +35,8 @@ namespace GalriTec.UI.LevelChoose
         void OnClickBackButton()
         {
             // Closes first so the start menu opens as the only menu.
-            MonoSingleton<UIManager>.Instance.CloseMenu<LevelChooseMenu>(this);
-            MonoSingleton<UIManager>.Instance.OpenSingleMenuAsync<StartMenu>();
+            UIManager.Instance.CloseMenu(this);
+            UIManager.Instance.OpenSingleMenuAsync<StartMenu>();
         }
     }
 }

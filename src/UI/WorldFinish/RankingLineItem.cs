@@ -13,7 +13,7 @@ namespace GalriTec.UI.WorldFinish
         public void SetRankingLine(int index, float time, string playerName)
         {
             // The index is shown as given, e.g. 1 gives "1.".
-            IndexText.text = (index).ToString() + ".";
+            IndexText.text = index.ToString() + ".";
             TimeUtility.GetFormatTime(time, out var mm, out var ss, out var ms);
             // Same split as the timer, but with plain text and no size tags.
             TimeText.text = mm + ":" + ss + "." + ms;

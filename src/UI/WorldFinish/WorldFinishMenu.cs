@@ -63,7 +63,7 @@ namespace GalriTec.UI.WorldFinish
             TimeUtility.GetFormatTime(time, out minute, out second, out secondsDecimal);
             _currentTimeTextText.text = string.Format("{0}:{1}<size={2}>.{3}</size>", minute, second, SecondsDecimalSize, secondsDecimal);
 
-            _bestText.gameObject.SetActive(isBestScore);
+            _bestText.SetActive(isBestScore);
 
             // The ranking is looked up for the active world, so this must run while that world is
             // still active.
@@ -96,20 +96,20 @@ namespace GalriTec.UI.WorldFinish
         {
             // Every button closes this menu before posting its event, so handlers never see it
             // open.
-            MonoSingleton<UIManager>.Instance.CloseMenu<WorldFinishMenu>(this);
-            GameApplication.EventDispatcher.PostEvent<ExitToStartMenuEvent>(new ExitToStartMenuEvent());
+            UIManager.Instance.CloseMenu(this);
+            GameApplication.EventDispatcher.PostEvent(new ExitToStartMenuEvent());
         }
 
         private void OnClickReplayButton()
         {
-            MonoSingleton<UIManager>.Instance.CloseMenu<WorldFinishMenu>(this);
-            GameApplication.EventDispatcher.PostEvent<ReplyWorldEvent>(new ReplyWorldEvent());
+            UIManager.Instance.CloseMenu(this);
+            GameApplication.EventDispatcher.PostEvent(new ReplyWorldEvent());
         }
 
         private void OnClickNextButton()
         {
-            MonoSingleton<UIManager>.Instance.CloseMenu<WorldFinishMenu>(this);
-            GameApplication.EventDispatcher.PostEvent<EnterNextWorldEvent>(new EnterNextWorldEvent());
+            UIManager.Instance.CloseMenu(this);
+            GameApplication.EventDispatcher.PostEvent(new EnterNextWorldEvent());
         }
     }
 }

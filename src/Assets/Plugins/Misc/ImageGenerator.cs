@@ -84,7 +84,7 @@ namespace GalriTec.Assets.Plugins.Misc
 
                     // The hue is rounded up into 12 wedges, so each wedge has a single flat hue.
                     float hue = Mathf.Ceil(polarPos.x / (Mathf.PI * 2) * colorCountInRing) / colorCountInRing;
-                    float saturation = (polarPos.y - (1f / totalRingCount)) / (float)(saturationRingCount / (float)totalRingCount);
+                    float saturation = (polarPos.y - (1f / totalRingCount)) / (saturationRingCount / (float)totalRingCount);
                     saturation = Mathf.Clamp01(saturation);
                     saturation = Mathf.Ceil(saturation * saturationRingCount) / saturationRingCount;
                     float value = (polarPos.y - ((1f + saturationRingCount) / totalRingCount)) / (valueRingCount / (float)totalRingCount);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using GalriTec.Common.Core.GameAssetsManager;
 using UnityEngine;
 using UnityEngine.ResourceManagement.AsyncOperations;
 
